@@ -346,7 +346,7 @@ namespace RenraTra
 		private void ErrorGetAsfCvRegistryValue()
 		{
 			// Failing to write the defaults ends the application.
-			if (!RegistrySetting.SetAsfRegDefaultValue())
+			if (!RegistrySetting.SetAsfRegDefaultValue() || !RegistrySetting.SetCvRegDefaultValue())
 				AsfCvSettingStatus.ErrorSetAsfCvRegistryValue();
 		}
 		#endregion

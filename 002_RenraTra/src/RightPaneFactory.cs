@@ -11,6 +11,7 @@ namespace RenraTra
         static AsfSettingUI AsfPaneInstance;
         static EaeSettingUI EaePaneInstance;
         static SaeMaxSettingUI SaePaneInstance;
+        static SaeSettingUI SaeSupportPaneInstance;
         static AsfCvSettingUI AsfCvPaneInstance;
 
         public UserControl createRightPane(RightPaneType type)
@@ -55,6 +56,15 @@ namespace RenraTra
 
         UserControl createSaePane()
         {
+            // Machines that support SAE get its full pane, the others the maximizer switch alone.
+            if (RegistrySetting.GetSaeSupportFlag())
+            {
+                if (SaeSupportPaneInstance == null)
+                {
+                    SaeSupportPaneInstance = new SaeSettingUI();
+                }
+                return SaeSupportPaneInstance;
+            }
             if (SaePaneInstance == null)
             {
                 SaePaneInstance = new SaeMaxSettingUI();
