@@ -42,9 +42,16 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Reads a value under Root, or null. The key is closed at once: Mono keeps an open key's
+        /// values in memory and would not see another handle's writes.
+        /// </summary>
         public static object Read(string key, string name)
         {
-            return Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + Root + key, name, null);
+            using (RegistryKey reg = Registry.LocalMachine.OpenSubKey(Root + key))
+            {
+                return reg?.GetValue(name);
+            }
         }
     }
 }
