@@ -20,6 +20,7 @@ namespace Tests
         [InlineData("0x8086", "0x0f04", 0, 1)]      // Bay Trail
         [InlineData("0x8086", "0x2284", 0, 1)]      // Braswell
         [InlineData("0x1af4", "0x1041", 1, 0)]      // neither
+        [InlineData("0x10de", "0x0fc6", 0, 0)]      // another vendor's device numbered 0F..
         [InlineData("0x8086", "0x0f04", null, null)] // the program never creates the value
         public void SetsNoTabFromThePciDevices(string vendor, string device, int? before, int? after)
         {

@@ -10,9 +10,11 @@ namespace CPU_Dev_Check
     {
         const string RegLocalASF = @"SOFTWARE\Solvimex\SOLVIMEXAudioEnhancement\AudioSourceFiltering\";
         const string ASFNoTab = "AudioSourceFilteringNoTab";
+        // Only Intel's devices (vendor 8086) are checked.
+        private const string VenIntel = @"PCI\VEN_8086&";
         /// <summary>
-        /// Matched against the first two hex digits of the device number, so any device whose
-        /// number starts with these counts.
+        /// Matched against the first two hex digits of the device number, so any Intel device
+        /// whose number starts with these counts.
         /// </summary>
         private const string DevBayTrail = "0F";
         private const string DevBraswell = "22";
@@ -61,6 +63,10 @@ namespace CPU_Dev_Check
             foreach (ManagementObject managementObject in queryDrivers.Get())
             {
                 instanceName = (string)managementObject["DeviceID"];      // Device ID
+                if (!instanceName.StartsWith(VenIntel))
+                {
+                    continue;
+                }
                 // Strips the 17-character "PCI\VEN_xxxx&DEV_" prefix of a PCI device ID, so the
                 // string then begins with the device number.
                 instanceName = instanceName.Remove(0, 17);      // Remove junk characters
