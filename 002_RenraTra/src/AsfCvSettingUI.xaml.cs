@@ -62,8 +62,10 @@ namespace RenraTra
 			}
 
 			//レジストリ値の操作に失敗した場合、エラーメッセージを表示して、レジストリをとりあえず初期化する(考えられるエラー)
-			ErrorGetAsfCvRegistryValue();
-			InitializeAsfCvUI(); //レジストリの初期化後、UIを初期化する
+			// When the defaults can't be written, the application is shutting down and the UI is
+			// left as it is.
+			if (ErrorGetAsfCvRegistryValue())
+				InitializeAsfCvUI(); //レジストリの初期化後、UIを初期化する
 		}
 
 		/// <summary>
@@ -343,11 +345,16 @@ namespace RenraTra
 		/// <summary>
 		/// レジストリ値のデフォルト値設定
 		/// </summary>
-		private void ErrorGetAsfCvRegistryValue()
+		/// <returns>false when the defaults could not be written</returns>
+		private bool ErrorGetAsfCvRegistryValue()
 		{
 			// Failing to write the defaults ends the application.
 			if (!RegistrySetting.SetAsfRegDefaultValue() || !RegistrySetting.SetCvRegDefaultValue())
+			{
 				AsfCvSettingStatus.ErrorSetAsfCvRegistryValue();
+				return false;
+			}
+			return true;
 		}
 		#endregion
 

@@ -28,16 +28,19 @@ namespace RenraTra
             }
             else  //EAE读取错误
             {
-                // The default is written first so InitializeEaeUI reads the restored value.
-                ErrorGetEaeRegistryValue();
-                InitializeEaeUI();
+                // The default is written first so InitializeEaeUI reads the restored value. When it
+                // can't be written, the application is shutting down and the UI is left as it is.
+                if (ErrorGetEaeRegistryValue())
+                {
+                    InitializeEaeUI();
+                }
             }
         }
 
         private void InitializeEaeUI()
         {
             var slider = EaeRbtn.Template.FindName("EaeSlider", EaeRbtn) as Slider;
-            // Anything but Disabled, including Error, shows the switch as on (1).
+            // Anything but Disabled shows the switch as on (1).
             double eaeValue = EaeSettingStatus.GetEaeEnabledValue() == EaeSettingStatus.EnalbleDisableStatus.Disabled ? 0.0f : 1.0f;
             // This raises ValueChanged with no thumb captured. The same value is then written
             // back, which SetStatusEnabled skips when it already matches.
@@ -79,12 +82,15 @@ namespace RenraTra
         /// <summary>
         /// EAE读取的值不对时,将EAE设置为默认值
         /// </summary>
-        private void ErrorGetEaeRegistryValue()
+        /// <returns>false when the default could not be written</returns>
+        private bool ErrorGetEaeRegistryValue()
         {
             if (RegistrySetting.SetEaeRegDefaultValue() == false)
             {
                 EaeSettingStatus.ErrorSetEaeRegistryValue();
+                return false;
             }
+            return true;
         }
     }
 }

@@ -459,23 +459,27 @@ namespace RenraTra
         /// 利用制限フラグをレジストリに保存
         /// </summary>
         /// <param name="value"></param>
-        public static void SetLimitationHideFlag(int value)
+        public static bool SetLimitationHideFlag(int value)
         {
+            bool ret = false;
             try
             {
-                // Unlike the other setters this creates the value when it is missing, and it
-                // reports no result; a missing key or a SecurityException is silently ignored.
+                // Unlike the other setters this creates the value when it is missing; a missing
+                // key or a SecurityException returns false.
                 using (RegistryKey reg = Registry.LocalMachine.OpenSubKey(RegLocalASF, RegistryKeyPermissionCheck.ReadWriteSubTree))
                 {
                     if (reg != null)
                     {
                         reg.SetValue(RegLimitationHide, value, RegistryValueKind.DWord);
+                        ret = true;
                     }
                 }
             }
             catch (System.Security.SecurityException)
             {
+                return false;
             }
+            return ret;
         }
     }
 }

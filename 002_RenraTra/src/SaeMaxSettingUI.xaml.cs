@@ -28,10 +28,14 @@ namespace RenraTra
         private void SaeMaxSettingUI_Loaded(object sender, RoutedEventArgs e)
         {
             // When the value is missing, the defaults are written before the UI is initialized, so
-            // the second read below sees them.
+            // the second read below sees them. When they can't be written, the application is
+            // shutting down and the UI is left as it is.
             if (SaeMaxSettingStatus.GetSaeMaxEnabledValue() == SaeMaxSettingStatus.EnalbleDisableStatus.Error)
             {
-                ErrorGetSaeRegistryValue();
+                if (!ErrorGetSaeRegistryValue())
+                {
+                    return;
+                }
             }
             InitializeSaeMaxUI();
         }
@@ -39,8 +43,7 @@ namespace RenraTra
         private void InitializeSaeMaxUI()
         {
             Slider saemaxValueSlider = SaeMaxRbtn.Template.FindName("SaeSlider", SaeMaxRbtn) as Slider;
-            // Anything other than Disabled, including Error after a failed default write, shows
-            // the switch as on (1.0).
+            // Anything other than Disabled shows the switch as on (1.0).
             double sliderValue = ((int)SaeMaxSettingStatus.GetSaeMaxEnabledValue() == RegistrySetting.StatusDisabled) ? 0.0f : 1.0f;
             // Setting the value raises ValueChanged with no thumb captured, which calls
             // ChangeSaeMaxEnabledValue; the equal-value check in the setter keeps this from
@@ -90,7 +93,8 @@ namespace RenraTra
         /// <summary>
         /// レジストリSAEMAXキー無効時のエラーハンドリング
         /// </summary>
-        private void ErrorGetSaeRegistryValue()
+        /// <returns>false when the defaults could not be written</returns>
+        private bool ErrorGetSaeRegistryValue()
         {
 
             // Overwrites the maximizer key with its defaults; a failed write ends the application.
@@ -98,7 +102,9 @@ namespace RenraTra
             {
                 //レジストリ書り込みに失敗
                 SaeMaxSettingStatus.ErrorSetSaeRegistryValue();
+                return false;
             }
+            return true;
         }
     }
 }

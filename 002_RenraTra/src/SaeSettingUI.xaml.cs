@@ -28,11 +28,15 @@ namespace RenraTra
         private void SaeSettingUI_Loaded(object sender, RoutedEventArgs e)
         {
             // If either value is missing, both SAE defaults are rewritten, which resets the one
-            // that was present as well.
+            // that was present as well. When they can't be written, the application is shutting
+            // down and the UI is left as it is.
             if ((SaeSettingStatus.GetSaeEnabledValue() == SaeSettingStatus.EnalbleDisableStatus.Error)
                 || SaeSettingStatus.GetAvaEnabledValue() == SaeSettingStatus.EnalbleDisableStatus.Error)
             {
-                ErrorGetSaeRegistryValue();
+                if (!ErrorGetSaeRegistryValue())
+                {
+                    return;
+                }
             }
             InitializeSaeUI();
         }
@@ -142,14 +146,17 @@ namespace RenraTra
         /// <summary>
         /// レジストリSAEキー無効時のエラーハンドリング
         /// </summary>
-        private void ErrorGetSaeRegistryValue()
+        /// <returns>false when the defaults could not be written</returns>
+        private bool ErrorGetSaeRegistryValue()
         {
 
             if (!RegistrySetting.SetSaeRegDefaultValue())
             {
                 //レジストリ書り込みに失敗
                 SaeSettingStatus.ErrorSetSaeRegistryValue();
+                return false;
             }
+            return true;
         }
     }
 }
