@@ -31,7 +31,7 @@ namespace CPU_Dev_Check
             }
         }
 
-        private static void SetAsfNoTab(bool p)
+        private static void SetAsfNoTab(bool noTab)
         {
             try
             {
@@ -42,7 +42,7 @@ namespace CPU_Dev_Check
                     if (subKey != null && subKey.GetValue(ASFNoTab) != null)
                     {
                         // Stored as DWORD, true becoming 1 and false 0.
-                        subKey.SetValue(ASFNoTab, p, RegistryValueKind.DWord);
+                        subKey.SetValue(ASFNoTab, noTab, RegistryValueKind.DWord);
                     }
                 }
             }

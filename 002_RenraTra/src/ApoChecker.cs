@@ -13,10 +13,10 @@ namespace RenraTra
 		/// </summary>
 		public static bool isSpeakerAudioEnhancementApoPresent()
 		{
-			SaeApo au = null;
+			SaeApo apo = null;
 			try
 			{
-				au = new SaeApo();
+				apo = new SaeApo();
 			}
 			catch (System.Runtime.InteropServices.COMException)
 			{
@@ -30,8 +30,8 @@ namespace RenraTra
 			{
 				// The probe instance is released at once so the check does not hold the component
 				// loaded.
-				if (au != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(au);
+				if (apo != null)
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(apo);
 			}
 
 			return true; //例外発生せずに正常終了⇒存在する
@@ -42,10 +42,10 @@ namespace RenraTra
 		/// </summary>
 		public static bool isAudioSourceFilteringApoPresent()
 		{
-			AsfApo au = null;
+			AsfApo apo = null;
 			try
 			{
-				au = new AsfApo();
+				apo = new AsfApo();
 			}
 			catch (System.Runtime.InteropServices.COMException)
 			{
@@ -57,8 +57,8 @@ namespace RenraTra
 			}
 			finally
 			{
-				if (au != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(au);
+				if (apo != null)
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(apo);
 			}
 
 			return true; //例外発生せずに正常終了⇒存在する
@@ -69,10 +69,10 @@ namespace RenraTra
 		/// </summary>
 		public static bool isEarphoneAudioEnhancementApoPresent()
 		{
-			EaeApo au = null;
+			EaeApo apo = null;
 			try
 			{
-				au = new EaeApo();
+				apo = new EaeApo();
 			}
 			catch (System.Runtime.InteropServices.COMException)
 			{
@@ -84,8 +84,8 @@ namespace RenraTra
 			}
 			finally
 			{
-				if (au != null)
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(au);
+				if (apo != null)
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(apo);
 			}
 
 			return true; //例外発生せずに正常終了⇒存在する

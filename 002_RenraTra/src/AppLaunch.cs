@@ -117,9 +117,9 @@ namespace RenraTra
 		/// <summary>
 		/// 指定したファイルが存在するかを判定する
 		/// </summary>
-		public static bool FindApp(string str)
+		public static bool FindApp(string filePath)
 		{
-			if (File.Exists(str))
+			if (File.Exists(filePath))
 			{
 				return true;
 			}

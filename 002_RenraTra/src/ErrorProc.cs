@@ -9,10 +9,10 @@ namespace RenraTra
         /// 参数:"错误信息"
         /// 返回值:"无"
         /// </summary>
-        public static void ErrorMessageShow(string str)
+        public static void ErrorMessageShow(string message)
         {
             // Blocks until the user closes the box, so callers shut down only afterwards.
-            MessageBox.Show(str);
+            MessageBox.Show(message);
         }
     }
 }

@@ -10,8 +10,8 @@ namespace RenraTra
     {
         static AsfSettingUI AsfPaneInstance;
         static EaeSettingUI EaePaneInstance;
-        static SaeMaxSettingUI SaePaneInstance;
-        static SaeSettingUI SaeSupportPaneInstance;
+        static SaeMaxSettingUI SaeMaxPaneInstance;
+        static SaeSettingUI SaePaneInstance;
         static AsfCvSettingUI AsfCvPaneInstance;
 
         public UserControl createRightPane(RightPaneType type)
@@ -59,17 +59,17 @@ namespace RenraTra
             // Machines that support SAE get its full pane, the others the maximizer switch alone.
             if (RegistrySetting.GetSaeSupportFlag())
             {
-                if (SaeSupportPaneInstance == null)
+                if (SaePaneInstance == null)
                 {
-                    SaeSupportPaneInstance = new SaeSettingUI();
+                    SaePaneInstance = new SaeSettingUI();
                 }
-                return SaeSupportPaneInstance;
+                return SaePaneInstance;
             }
-            if (SaePaneInstance == null)
+            if (SaeMaxPaneInstance == null)
             {
-                SaePaneInstance = new SaeMaxSettingUI();
+                SaeMaxPaneInstance = new SaeMaxSettingUI();
             }
-            return SaePaneInstance;
+            return SaeMaxPaneInstance;
         }
 
         UserControl createAsfCvPane()
