@@ -188,7 +188,7 @@ namespace RenraTra
 			// Slider positions map to voice and background levels on a 0-20 scale. For example,
 			// VoiceMiddle (2) writes voice 10 and background 20. Unknown values fall back to
 			// 20/20, the same as Normal.
-			switch ((int)type)
+			switch (type)
 			{
 				case (int)VolumeType.VoiceNone:
 					SetVoiceBgmStatus(0, 20);

@@ -74,7 +74,7 @@ namespace RenraTra
 		private void InitializeAsfCvUI()
 		{
 			//スライダーを左がわから、OFF、ON
-			Slider asfcv = (AsfCvRbtn.Template.FindName("AsfCvSlider", AsfCvRbtn) as Slider)  ;
+			Slider asfcv = AsfCvRbtn.Template.FindName("AsfCvSlider", AsfCvRbtn) as Slider;
 
 			//現在使用しているレジストリ以外が、設定されている場合(他の動作確認から変更されたタイミング)
 			double asfcvValue, volumeValue;
@@ -178,7 +178,7 @@ namespace RenraTra
 		}
 		#endregion
 
-		#region asfcvのTsogleSwitchで行われるイベント処理
+		#region asfcvのToggleSwitchで行われるイベント処理
 		//スライダーを未操作の場合はスライダーから、ツマミのみを移動させた場合はTick−Rightから呼ばれる
 		//ツマミのみの操作では値が設定されない場合がある
 		//上記を防ぐためSliderを選択してから、Thumbを移動させた場合のみ有効にする

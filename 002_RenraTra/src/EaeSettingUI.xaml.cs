@@ -58,7 +58,7 @@ namespace RenraTra
         {
             // During a drag the thumb holds mouse capture and intermediate values are ignored. The
             // final value is applied once in ThumbDragCompleted.
-            Thumb thumb = (Mouse.Captured as Thumb);
+            Thumb thumb = Mouse.Captured as Thumb;
             if(thumb == null)
                 ChangeEnabledValue(e.NewValue);
             // Stops the event bubbling past this control.
