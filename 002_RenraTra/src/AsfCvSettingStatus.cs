@@ -38,7 +38,7 @@ namespace RenraTra
 					return;
 				//無効：0
 				else
-					value = 0;
+					value = RegistrySetting.StatusDisabled;
 			}
 			//有効のとき
 			else
@@ -48,7 +48,7 @@ namespace RenraTra
 					return;
 				//有効：1
 				else
-					value = 1;
+					value = RegistrySetting.StatusEnabled;
 			}
 
 			// Any failed registry write shows an error and shuts the application down.
@@ -60,9 +60,9 @@ namespace RenraTra
 		internal static EnalbleDisableStatus GetAsfEnabledValue()
 		{
 			//取ってき値を返す
-			if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == 1)
+			if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == RegistrySetting.StatusEnabled)
 				return EnalbleDisableStatus.Enabled;
-			else if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == 0)
+			else if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == RegistrySetting.StatusDisabled)
 				return EnalbleDisableStatus.Disabled;
 
 			return EnalbleDisableStatus.Error;
@@ -86,7 +86,7 @@ namespace RenraTra
 					return;
 				//無効：0
 				else
-					value = 0;
+					value = RegistrySetting.StatusDisabled;
 			}
 			//有効のとき
 			else
@@ -96,7 +96,7 @@ namespace RenraTra
 					return;
 				//有効：1
 				else
-					value = 1;
+					value = RegistrySetting.StatusEnabled;
 			}
 
 			if (!RegistrySetting.SetCvRegValue("ClearVoiceEnabled", value))
@@ -107,9 +107,9 @@ namespace RenraTra
 		internal static EnalbleDisableStatus GetCvEnabledValue()
 		{
 			//取ってき値を返す
-			if (RegistrySetting.GetCvRegValue("ClearVoiceEnabled") == 1)
+			if (RegistrySetting.GetCvRegValue("ClearVoiceEnabled") == RegistrySetting.StatusEnabled)
 				return EnalbleDisableStatus.Enabled;
-			else if (RegistrySetting.GetCvRegValue("ClearVoiceEnabled") == 0)
+			else if (RegistrySetting.GetCvRegValue("ClearVoiceEnabled") == RegistrySetting.StatusDisabled)
 				return EnalbleDisableStatus.Disabled;
 
 			return EnalbleDisableStatus.Error;
@@ -133,7 +133,7 @@ namespace RenraTra
 					return;
 				//無効：0
 				else
-					value = 0;
+					value = RegistrySetting.StatusDisabled;
 			}
 			//有効のとき
 			else
@@ -143,7 +143,7 @@ namespace RenraTra
 					return;
 				//有効：1
 				else
-					value = 1;
+					value = RegistrySetting.StatusEnabled;
 			}
 
 			if (!RegistrySetting.SetCvRegValue("ClearVoiceModeChecked", value))
@@ -154,9 +154,9 @@ namespace RenraTra
 		internal static EnalbleDisableStatus GetCvCheckBoxEnabledValue()
 		{
 			//取ってき値を返す
-			if (RegistrySetting.GetCvRegValue("ClearVoiceModeChecked") == 1)
+			if (RegistrySetting.GetCvRegValue("ClearVoiceModeChecked") == RegistrySetting.StatusEnabled)
 				return EnalbleDisableStatus.Enabled;
-			else if (RegistrySetting.GetCvRegValue("ClearVoiceModeChecked") == 0)
+			else if (RegistrySetting.GetCvRegValue("ClearVoiceModeChecked") == RegistrySetting.StatusDisabled)
 				return EnalbleDisableStatus.Disabled;
 
 			return EnalbleDisableStatus.Error;
@@ -191,27 +191,27 @@ namespace RenraTra
 			switch (type)
 			{
 				case (int)VolumeType.VoiceNone:
-					SetVoiceBgmStatus(0, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusNone, RegistrySetting.AsfBgmStatusMax);
 					break;
 
 				case (int)VolumeType.VoiceMiddle:
-					SetVoiceBgmStatus(10, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMiddle, RegistrySetting.AsfBgmStatusMax);
 					break;
 
 				case (int)VolumeType.BgmMiddle:
-					SetVoiceBgmStatus(20, 10);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusMiddle);
 					break;
 
 				case (int)VolumeType.BgmNone:
-					SetVoiceBgmStatus(20, 0);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusNone);
 					break;
 				
 				case (int)VolumeType.Normal:
-					SetVoiceBgmStatus(20, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusMax);
 					break;
 
 				default:
-					SetVoiceBgmStatus(20, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusMax);
 					break;
 			}
 		}
@@ -233,22 +233,22 @@ namespace RenraTra
 		{
 			//ボイス
 			int voice = RegistrySetting.GetAsfRegValue("AudioSourceFilteringMainLevel");
-			// -1 from either level read is treated as a read failure.
-			if (voice == -1)
+			// NotRegValue from either level read is treated as a read failure.
+			if (voice == RegistrySetting.NotRegValue)
 				return VolumeType.Error;
 			//バックグラウンド
 			int bgm = RegistrySetting.GetAsfRegValue("AudioSourceFilteringBackLevel");
-			if (bgm == -1)
+			if (bgm == RegistrySetting.NotRegValue)
 				return VolumeType.Error;
 
 			//ボイスを消す
-			if ((voice == 0) && (bgm == 20)) return VolumeType.VoiceNone;
+			if ((voice == RegistrySetting.AsfVoiceStatusNone) && (bgm == RegistrySetting.AsfBgmStatusMax)) return VolumeType.VoiceNone;
 			//ボイスを弱める
-			if ((voice == 10) && (bgm == 20)) return VolumeType.VoiceMiddle;
+			if ((voice == RegistrySetting.AsfVoiceStatusMiddle) && (bgm == RegistrySetting.AsfBgmStatusMax)) return VolumeType.VoiceMiddle;
 			//ボイスを強める
-			if ((voice == 20) && (bgm == 10)) return VolumeType.BgmMiddle;
+			if ((voice == RegistrySetting.AsfVoiceStatusMax) && (bgm == RegistrySetting.AsfBgmStatusMiddle)) return VolumeType.BgmMiddle;
 			//バックグラウンドを消す
-			if ((voice == 20) && (bgm == 0)) return VolumeType.BgmNone;
+			if ((voice == RegistrySetting.AsfVoiceStatusMax) && (bgm == RegistrySetting.AsfBgmStatusNone)) return VolumeType.BgmNone;
 
 			// Any pair not listed, including 20/20 (Normal), reads back as BgmMiddle. So Normal
 			// never round-trips through this method.

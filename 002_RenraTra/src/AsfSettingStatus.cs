@@ -36,7 +36,7 @@ namespace RenraTra
 					return;
 				//無効：0
 				else
-					value = 0;
+					value = RegistrySetting.StatusDisabled;
 			}
 			//有効のとき
 			else
@@ -46,7 +46,7 @@ namespace RenraTra
 					return;
 				//有効：1
 				else
-					value = 1;
+					value = RegistrySetting.StatusEnabled;
 			}
 
 			if (!RegistrySetting.SetAsfRegValue("AudioSourceFilteringEnabled", value))
@@ -57,9 +57,9 @@ namespace RenraTra
 		internal static EnalbleDisableStatus GetAsfEnabledValue()
 		{
 			//取ってき値を返す
-			if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == 1)
+			if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == RegistrySetting.StatusEnabled)
 				return EnalbleDisableStatus.Enabled;
-			else if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == 0)
+			else if (RegistrySetting.GetAsfRegValue("AudioSourceFilteringEnabled") == RegistrySetting.StatusDisabled)
 				return EnalbleDisableStatus.Disabled;
 
 			return EnalbleDisableStatus.Error;
@@ -91,27 +91,27 @@ namespace RenraTra
 			switch (type)
 			{
 				case (int)VolumeType.VoiceNone:
-					SetVoiceBgmStatus(0, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusNone, RegistrySetting.AsfBgmStatusMax);
 					break;
 
 				case (int)VolumeType.VoiceMiddle:
-					SetVoiceBgmStatus(10, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMiddle, RegistrySetting.AsfBgmStatusMax);
 					break;
 
 				case (int)VolumeType.BgmMiddle:
-					SetVoiceBgmStatus(20, 10);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusMiddle);
 					break;
 
 				case (int)VolumeType.BgmNone:
-					SetVoiceBgmStatus(20, 0);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusNone);
 					break;
 
 				case (int)VolumeType.Normal:
-					SetVoiceBgmStatus(20, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusMax);
 					break;
 
 				default:
-					SetVoiceBgmStatus(20, 20);
+					SetVoiceBgmStatus(RegistrySetting.AsfVoiceStatusMax, RegistrySetting.AsfBgmStatusMax);
 					break;
 			}
 		}
@@ -130,23 +130,23 @@ namespace RenraTra
 		//ボイス・バックグラウンドの値で定義される種類を返す
 		internal static VolumeType GetAsfVolumeStatus()
 		{
-			// -1 from either read is treated as a failure and returns Error.
+			// NotRegValue from either read is treated as a failure and returns Error.
 			int voice = RegistrySetting.GetAsfRegValue("AudioSourceFilteringMainLevel");
-			if (voice == -1)
+			if (voice == RegistrySetting.NotRegValue)
 				return VolumeType.Error;
 
 			int bgm = RegistrySetting.GetAsfRegValue("AudioSourceFilteringBackLevel");
-			if (bgm == -1)
+			if (bgm == RegistrySetting.NotRegValue)
 				return VolumeType.Error;
 
 			//ボイスを消す
-			if ((voice == 0) && (bgm == 20)) return VolumeType.VoiceNone;
+			if ((voice == RegistrySetting.AsfVoiceStatusNone) && (bgm == RegistrySetting.AsfBgmStatusMax)) return VolumeType.VoiceNone;
 			//ボイスを弱める
-			if ((voice == 10) && (bgm == 20)) return VolumeType.VoiceMiddle;
+			if ((voice == RegistrySetting.AsfVoiceStatusMiddle) && (bgm == RegistrySetting.AsfBgmStatusMax)) return VolumeType.VoiceMiddle;
 			//ボイスを強める
-			if ((voice == 20) && (bgm == 10)) return VolumeType.BgmMiddle;
+			if ((voice == RegistrySetting.AsfVoiceStatusMax) && (bgm == RegistrySetting.AsfBgmStatusMiddle)) return VolumeType.BgmMiddle;
 			//バックグラウンドを消す
-			if ((voice == 20) && (bgm == 0)) return VolumeType.BgmNone;
+			if ((voice == RegistrySetting.AsfVoiceStatusMax) && (bgm == RegistrySetting.AsfBgmStatusNone)) return VolumeType.BgmNone;
 
 			// Unlisted pairs, including the 20/20 Normal pair, read back as BgmMiddle.
 			return VolumeType.BgmMiddle;

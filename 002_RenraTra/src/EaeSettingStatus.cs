@@ -38,7 +38,7 @@ namespace RenraTra
                     return;
                 }
                 // A failed write shows the error and shuts the application down.
-                if (RegistrySetting.SetEaeRegValue("EarphoneAudioEnhancementEnabled", 0) == false)
+                if (RegistrySetting.SetEaeRegValue("EarphoneAudioEnhancementEnabled", RegistrySetting.StatusDisabled) == false)
                 {
                     ErrorSetEaeRegistryValue();
                 }
@@ -49,7 +49,7 @@ namespace RenraTra
                 {
                     return;
                 }
-                if (RegistrySetting.SetEaeRegValue("EarphoneAudioEnhancementEnabled", 1) == false)
+                if (RegistrySetting.SetEaeRegValue("EarphoneAudioEnhancementEnabled", RegistrySetting.StatusEnabled) == false)
                 {
                     ErrorSetEaeRegistryValue();
                 }
@@ -65,11 +65,11 @@ namespace RenraTra
         {
             // The value is read twice. Anything other than 1 or 0, including a failed read, maps
             // to Error.
-            if (RegistrySetting.GetEaeRegValue("EarphoneAudioEnhancementEnabled") == 1)
+            if (RegistrySetting.GetEaeRegValue("EarphoneAudioEnhancementEnabled") == RegistrySetting.StatusEnabled)
             {
                 return EnalbleDisableStatus.Enabled;
             }
-            else if (RegistrySetting.GetEaeRegValue("EarphoneAudioEnhancementEnabled") == 0)
+            else if (RegistrySetting.GetEaeRegValue("EarphoneAudioEnhancementEnabled") == RegistrySetting.StatusDisabled)
             {
                 return EnalbleDisableStatus.Disabled;
             }
