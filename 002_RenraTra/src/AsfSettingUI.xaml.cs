@@ -35,10 +35,15 @@ namespace RenraTra
 		private void AsfSettingUI_Loaded(object sender, RoutedEventArgs e)
 		{
 			// A value that doesn't read back is replaced by the defaults before the UI is built.
+			// When they can't be written, the application is shutting down and the UI is left as
+			// it is.
 			if ((AsfSettingStatus.GetAsfEnabledValue() == AsfSettingStatus.EnalbleDisableStatus.Error)
 				|| (AsfSettingStatus.GetAsfVolumeStatus() == AsfSettingStatus.VolumeType.Error))
 			{
-				ErrorGetAsfRegistryValue();
+				if (!ErrorGetAsfRegistryValue())
+				{
+					return;
+				}
 			}
 			InitializeAsfUI();
 		}
@@ -105,10 +110,15 @@ namespace RenraTra
 		/// <summary>
 		/// レジストリ値のデフォルト値設定
 		/// </summary>
-		private void ErrorGetAsfRegistryValue()
+		/// <returns>false when the defaults could not be written</returns>
+		private bool ErrorGetAsfRegistryValue()
 		{
 			if (!RegistrySetting.SetAsfRegDefaultValue())
+			{
 				AsfSettingStatus.ErrorSetAsfRegistryValue();
+				return false;
+			}
+			return true;
 		}
 		#endregion
 	}
